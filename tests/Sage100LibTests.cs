@@ -1,4 +1,5 @@
 extern alias InterOp;
+using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -56,5 +57,19 @@ public class Sage100LibTests
         Assert.Equal("", new Sage100Lib().ProcessXMLFile(RequestFile(), DataDrive, null));
         XElement answer = XElement.Parse(new InterOp::Sage100Lib().ProcessXML(Request, null, "password")).Descendants("SQLRunRs").First();
         Assert.NotEqual("0", (string)answer.Attribute("statusCode"));
+    }
+
+    [Fact]
+    public void MainPrintsTheResponseToTheEmployeeQuery()
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        typeof(InterOp::Sage100Lib).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+        Console.SetOut(console);
+        string printed = output.ToString();
+        XElement answer = XElement.Parse(printed.Substring(printed.IndexOf("<api:MBXML"))).Descendants("SQLRunRs").Single();
+        Assert.Equal("1", (string)answer.Attribute("requestID"));
+        Assert.Equal("0", (string)answer.Attribute("statusCode"));
     }
 }

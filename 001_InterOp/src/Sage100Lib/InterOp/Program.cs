@@ -27,6 +27,7 @@ public class Sage100Lib
 
         Sage100Lib tornenixLib = new Sage100Lib();
         var tornenixresponse = tornenixLib.ProcessXML(xml, drivePath, password);
+        Console.WriteLine(tornenixresponse);
 
 
     }
