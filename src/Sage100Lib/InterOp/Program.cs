@@ -39,7 +39,7 @@ public class Sage100Lib
     /// </summary>
     /// <param name="xml">The xml request to be executed </param>
     /// <param name="dataDrive"> This is the name of the data drive name in Sage100</param>
-    /// <param name="password"> This is the cefault password to access the sage 100 data </param>
+    /// <param name="password"> This is the default password to access the sage 100 data </param>
     /// <returns> A string of xml response data </returns>
     public string ProcessXML(string xml, string dataDrive, string password)
     {
@@ -98,7 +98,7 @@ public class Sage100Lib
     /// </summary>
     /// <param name="path">The path to the file</param>
     /// <param name="dataDrive"> This is the name of the data drive name in Sage100</param>
-    /// <param name="password"> This is the cefault password to access the sage 100 data </param>
+    /// <param name="password"> This is the default password to access the sage 100 data </param>
     /// <returns> A string of xml response data </returns>
     public string ProcessXMLFile(string path, string dataDrive, string password)
     {
