@@ -21,7 +21,7 @@ public class Sage100Lib
         var drivePath = "WORKSTATION-PC\\SAGE100CON";
         var password = "password";
 
-        Console.WriteLine($"Start!");
+        Console.WriteLine("Start!");
         
         
 
@@ -45,7 +45,7 @@ public class Sage100Lib
     {
 
         string returnString = "";
-        Console.WriteLine($"-ProcessXML");
+        Console.WriteLine("-ProcessXML");
         try
         {
             result = iXML.IntializeAPI();
@@ -53,15 +53,15 @@ public class Sage100Lib
             if (result == 0)
             {
                 
-                Console.WriteLine($"Initialized");
+                Console.WriteLine("Initialized");
             }
             else
             {
                 
-                Console.WriteLine($"Sage 100 Contractor API failed to initialize. ");
+                Console.WriteLine("Sage 100 Contractor API failed to initialize. ");
                 if (result == 5002)
                 {
-                    Console.WriteLine($"The API version does not match the Sage 100 Contractor exe version.");
+                    Console.WriteLine("The API version does not match the Sage 100 Contractor exe version.");
                 }
             }
         }
