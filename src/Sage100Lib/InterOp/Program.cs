@@ -1,7 +1,6 @@
 using Sage.SMB.API;
 using System;
 using System.IO;
-using System.Linq;
 
 
 public class Sage100Lib

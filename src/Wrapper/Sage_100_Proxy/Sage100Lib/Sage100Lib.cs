@@ -1,4 +1,3 @@
-using System.Runtime;
 using Sage.SMB.API;
 
 public class Sage100Lib
